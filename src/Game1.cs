@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -56,6 +55,7 @@ namespace RPGTest
         public Game1()
         {
             graphics = new GraphicsDeviceManager(this);
+            graphics.PreferredBackBufferHeight = 600;
             Content.RootDirectory = "Content";
         }
 
@@ -235,9 +235,9 @@ namespace RPGTest
             switch (scene)
             {
                 case Scene.Map:
-                    // BackToFront is needed so the depth set in Draw from Y decides overlap
-                    // between player and buildings.
-                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.BackToFront, SaveStateMode.None);
+                    // FrontToBack is needed so the depth set in Draw from Y decides overlap
+                    // between player and buildings, with the map (depth 0) drawn first.
+                    spriteBatch.Begin(SpriteSortMode.FrontToBack, BlendState.AlphaBlend);
                     map.DrawMap(spriteBatch);
                     player.DrawCharacter(spriteBatch, gameTime);
                     spriteBatch.End();

@@ -53,7 +53,7 @@ namespace RPGTest
         }
         public void Draw(SpriteBatch spriteBatch)
         {
-            // Layer depth Y / 450 sorts by height on screen: with BackToFront, objects lower down
+            // Layer depth Y / 450 sorts by height on screen: with FrontToBack, objects lower down
             // are drawn over those above.
             spriteBatch.Draw(image, position, null, Color.White, 0f, origin, 1f, SpriteEffects.None, position.Y / 450f);
         }
