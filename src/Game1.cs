@@ -415,7 +415,7 @@ namespace RPGTest
             {
                 if (shopItemPos < item.Length)
                 {
-                    player.Buy(item[shopItemPos]);
+                    message = player.Buy(item[shopItemPos]);
                 }
                 else
                 {
