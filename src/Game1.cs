@@ -366,7 +366,7 @@ namespace RPGTest
                 // baseEnemy entries are shared and keep damage between fights, so Heal(0) restores
                 // them to full.
                 enemy = baseEnemy[3];
-                String tempMessage = enemy.Heal(0);
+                enemy.Heal(0);
                 message = enemy.Name + " showed up!";
             }
             // About a 1 in 100 chance per step on a plain field tile. Below level 3 the pool grows
@@ -382,7 +382,7 @@ namespace RPGTest
                     enemy = baseEnemy[2];
                 }
                 scene = Scene.Battle;
-                String tempMessage = enemy.Heal(0); //HP,MaxHPが引き継がれるので回復しておく
+                enemy.Heal(0); //HP,MaxHPが引き継がれるので回復しておく
                 message = enemy.Name + " showed up!";
             }
             if (scene == Scene.Shop) message = "May I help you?";
