@@ -34,7 +34,7 @@ namespace RPGTest
             this.asset = asset;
             this.scene = RPGTest.Scene.Map;
             this.sceneAsset = sceneAsset;
-            this.origin = new Vector2(0, 0);
+            this.origin = Vector2.Zero;
         }
 
         /// <summary>
