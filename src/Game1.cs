@@ -8,10 +8,10 @@ using Microsoft.Xna.Framework.Media;
 
 namespace RPGTest
 {
+    public enum Scene { Map, Shop, Church, Battle }
     /// <summary>
     /// Direction order Down, Left, Right, Up is used as the sprite sheet row index.
     /// </summary>
-    public enum Scene { Map, Shop, Church, Battle }
     public enum Direction { Down, Left, Right, Up }
     public enum Command { Move, Restart, Quit, Weapon, Armor, Exit, Heal, Attack, Run }
 

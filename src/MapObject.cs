@@ -42,8 +42,8 @@ namespace RPGTest
             this.asset = asset;
             this.scene = scene;
             this.sceneAsset = sceneAsset;
-            // Sprite is drawn 30 pixels lower than Position, since origin (0, 30) shifts the image
-            // down.
+            // Sprite is drawn 30 pixels higher than Position, since origin (0, 30) shifts the image
+            // up.
             this.origin = new Vector2(0, 30);
         }
 
